@@ -35,9 +35,9 @@ namespace UpdateInstallationSettingsForHotFix
             UpdateNumber  = null;
             HotFixNumber  = null;
 
-            // getInstallationVersion fills the four fields by ref, and the lines after it copy the
+            // getInstallationVersion fills the four fields through out parameters, and the lines after it copy the
             // same values onto HotFixCommon's static members.
-            HotFixCommon.getInstallationVersion(ref MajorNumber, ref MinorNumber, ref UpdateNumber, ref HotFixNumber);
+            HotFixCommon.getInstallationVersion(out MajorNumber, out MinorNumber, out UpdateNumber, out HotFixNumber);
 
             HotFixCommon.MajorNumber  = MajorNumber;
             HotFixCommon.MinorNumber  = MinorNumber;

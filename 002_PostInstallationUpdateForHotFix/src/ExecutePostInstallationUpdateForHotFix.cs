@@ -1538,7 +1538,7 @@ namespace PostInstallationUpdateForHotFix
                     // The IsPrimaryCataloger registry value picks the cataloger address for both
                     // files below. "1" uses the Cataloger entry; any other value, including a
                     // missing one, uses SecondaryCataloger.
-                    HotFixCommon.ReadAssetlinkRegistry("IsPrimaryCataloger", out sPostInstallationUpdate);
+                    HotFixCommon.ReadWelbezaRegistry("IsPrimaryCataloger", out sPostInstallationUpdate);
 
                     #region 2.6.10 <<ADCataloger MachineIP>> tag
 
@@ -2915,10 +2915,10 @@ namespace PostInstallationUpdateForHotFix
                 // Flags are read from the registry here rather than taken from the instance
                 // fields, so this method does not depend on CheckForInstalledComponents having
                 // run.
-                HotFixCommon.ReadAssetlinkRegistry("SolutionsInstalled", out sIsSolutionInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("WebServicesInstalled", out sIsWebServiceInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("CatalogerInstalled", out sIsCatalogerInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("MediaServer Installed", out sIsMediaServerInstalled);
+                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out sIsSolutionInstalled);
+                HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out sIsWebServiceInstalled);
+                HotFixCommon.ReadWelbezaRegistry("CatalogerInstalled", out sIsCatalogerInstalled);
+                HotFixCommon.ReadWelbezaRegistry("MediaServer Installed", out sIsMediaServerInstalled);
                 sInstallationDir = HotFixCommon.GetInstallationDir();
                 sBasePath = HotFixCommon.GetBasePath();
                 bWinOsFlag = Convert.ToBoolean(HotFixCommon.IsInstalledOSWin2008());
@@ -3270,8 +3270,8 @@ namespace PostInstallationUpdateForHotFix
         {
             // This overwrites the IsSolutionInstalled field with the registry value before the
             // component table is read. A missing registry value leaves the flag as returned by
-            // ReadAssetlinkRegistry, and only "1" creates the key.
-            HotFixCommon.ReadAssetlinkRegistry("SolutionsInstalled", out IsSolutionInstalled);
+            // ReadWelbezaRegistry, and only "1" creates the key.
+            HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out IsSolutionInstalled);
             if (IsSolutionInstalled == "1")
                 HotFixCommon.CreateRegistryKey("CommunicationProtocol_For_ExternalAccess", "HTTP://");
 

@@ -72,8 +72,8 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                 HotFixCommon.WriteToGlobalLog("Data Migration started for HotFix \"65_R1_U0_HF0_To_65_R1_U0_HF1\"");
                 HotFixCommon.WriteLog(TenantLogFileName, "Data Migration started for HotFix \"65_R1_U0_HF0_To_65_R1_U0_HF1\"");
 
-                HotFixCommon.ReadAssetlinkRegistry("SolutionsInstalled", ref strSolutionInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("WebServicesInstalled", ref strWebServicesInstalled);
+                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out strSolutionInstalled);
+                HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out strWebServicesInstalled);
 
                 //Tenant Specific Data Migration Config File Copy
                 strHotFixDataMigrationConfigFilePath = HotFixCommon.GetBasePath() + @"MigrationBinaries\\" + HotFixCommon.getDataMigrationSolutionListConfigXMLName(xpCurrentUpdateNode);

@@ -35,13 +35,13 @@ namespace DataMigrationCommonWorkSpaceForHotFix
     class ExecuteMigrationUpdatesForHotFix
     {
         /// <summary>
-        /// Reads the installed version once through ref arguments. It then copies the four parts
+        /// Reads the installed version once through out arguments. It then copies the four parts
         /// into the static HotFixCommon fields, so the shared values match the ones this instance
         /// uses for XPath matching and log file names.
         /// </summary>
         public ExecuteMigrationUpdatesForHotFix()
         {
-            HotFixCommon.getInstallationVersion(ref MajorNumber, ref MinorNumber, ref UpdateNumber, ref HotFixNumber);
+            HotFixCommon.getInstallationVersion(out MajorNumber, out MinorNumber, out UpdateNumber, out HotFixNumber);
             HotFixCommonWorkSpace.HotFixCommon.MajorNumber = MajorNumber;
             HotFixCommonWorkSpace.HotFixCommon.MinorNumber = MinorNumber;
             HotFixCommonWorkSpace.HotFixCommon.UpdateNumber = UpdateNumber;
@@ -419,8 +419,8 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                 HotFixCommon.WriteLog(TenantLogFileName, "NTFS Migration for Tenant (" + TenantName + ") started.");
                 // Both registry values are compared with "1" below. A component whose value is
                 // anything else, or missing, is skipped without a log line.
-                HotFixCommon.ReadAssetlinkRegistry("SolutionsInstalled", out SolutionInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("WebServicesInstalled", out WebServicesInstalled);
+                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out SolutionInstalled);
+                HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out WebServicesInstalled);
 
                 // Gets the backup root from CreateBackupFolderPath. The helpers substitute this
                 // value for $INSTALLATIONDIR$ when building source paths.
@@ -909,8 +909,8 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                 HotFixCommon.WriteLog(TenantLogFileName, "XML Migration for Tenant (" + TenantName + ") started.");
                 // As in NTFSMigration, each component below is processed only when its registry
                 // value is exactly "1".
-                HotFixCommon.ReadAssetlinkRegistry("SolutionsInstalled", out SolutionInstalled);
-                HotFixCommon.ReadAssetlinkRegistry("WebServicesInstalled", out WebServicesInstalled);
+                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out SolutionInstalled);
+                HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out WebServicesInstalled);
 
                 // The step-specific backup folder name is stored in a field because TakeFileBackup
                 // reads it rather than taking it as a parameter.
@@ -1600,7 +1600,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                 HotFixCommon.WriteToGlobalLog("Database Migration for Tenant (" + TenantName + ") started.");
                 HotFixCommon.WriteLog(TenantLogFileName, "Database Migration for Tenant (" + TenantName + ") started.");
 
-                HotFixCommon.ReadAssetlinkRegistry("WebServicesInstalled", out WebServicesInstalled);
+                HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out WebServicesInstalled);
                 // Scripts run only when the web services registry value is exactly "1". In every
                 // other case the method returns true, so the step's class still runs.
                 if (WebServicesInstalled == "1")// Database Script Migration will take place only if the webserver was installed so no need for the check of Solution Installed
@@ -1653,9 +1653,9 @@ namespace DataMigrationCommonWorkSpaceForHotFix
 
                         // Both connection strings are read from the tenant settings and decrypted
                         // before use. The second one serves scripts flagged OnODS.
-                        HotFixCommon.GetTenantSettings(TenantName, @"DATABASE/CONNECTIONSTRING", out _strConnectionString);
+                        HotFixCommon.GetTenantSettings(TenantName, @"DATABASE/CONNECTIONSTRING", ref _strConnectionString);
                         _strConnectionString = HotFixCommon.decryptStringUsingAES256(_strConnectionString);
-                        HotFixCommon.GetTenantSettings(TenantName, @"DATABASE/CONNECTIONSTRINGFORODSSP", out _strConnectionStringODS);
+                        HotFixCommon.GetTenantSettings(TenantName, @"DATABASE/CONNECTIONSTRINGFORODSSP", ref _strConnectionStringODS);
                         _strConnectionStringODS = HotFixCommon.decryptStringUsingAES256(_strConnectionStringODS);
                         // SqlConnection rejects a Provider keyword, so the OLE DB provider segment
                         // is removed. Only this exact, case-sensitive text is matched.

@@ -41,7 +41,7 @@ namespace UpdateTenantFoldersForHotFix
 
         #region costructor
         /// <summary>
-        /// getInstallationVersion fills the four strings through its ref parameters, and the same
+        /// getInstallationVersion fills the four strings through its out parameters, and the same
         /// values are then written onto HotFixCommon's members of the same names.
         /// </summary>
         public UpdateTenantFoldersForHotFix()
@@ -51,7 +51,7 @@ namespace UpdateTenantFoldersForHotFix
             UpdateNumber = null;
             HotFixNumber = null;
             ErrorCount = 0;
-            HotFixCommon.getInstallationVersion(ref MajorNumber, ref MinorNumber, ref UpdateNumber, ref HotFixNumber);
+            HotFixCommon.getInstallationVersion(out MajorNumber, out MinorNumber, out UpdateNumber, out HotFixNumber);
 
             HotFixCommon.MajorNumber = MajorNumber;
             HotFixCommon.MinorNumber = MinorNumber;
@@ -119,8 +119,8 @@ namespace UpdateTenantFoldersForHotFix
             try
             {
                 // GetTenantList reports failure through its returned message and passes the names
-                // back through the ref array; a non-empty message aborts the installer.
-                ErrorMessage = HotFixCommon.GetTenantList(ref TenantNames);
+                // back through the out array; a non-empty message aborts the installer.
+                ErrorMessage = HotFixCommon.GetTenantList(out TenantNames);
                 if (!string.IsNullOrEmpty(ErrorMessage))
                 {
                     HotFixCommon.WriteErrorToNTFS(HotFixCommon.PrepareErrorXML(null, ErrorMessage, System.Reflection.MethodBase.GetCurrentMethod().Name));
@@ -440,9 +440,9 @@ namespace UpdateTenantFoldersForHotFix
             try
             {
                 strInstallationDir = HotFixCommon.GetInstallationDir();
-                // ReadWelbezaRegistry passes the value back through the ref parameter; any value
+                // ReadWelbezaRegistry passes the value back through the out parameter; any value
                 // other than "1", including null, takes the skip branch.
-                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", ref strKey);
+                HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out strKey);
                 if (strKey == "1")
                 {
                     //Update webConfigs
@@ -490,10 +490,10 @@ namespace UpdateTenantFoldersForHotFix
             string strWebConfigFilePath = null;
 
             #region fetching values from registry to write
-            HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", ref strWebServices);
-            HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", ref strSolutions);
-            HotFixCommon.ReadWelbezaRegistry("Internet Address", ref strInternetAddress);
-            HotFixCommon.ReadWelbezaRegistry("Communication Protocol", ref strCommProtocol);
+            HotFixCommon.ReadWelbezaRegistry("WebServicesInstalled", out strWebServices);
+            HotFixCommon.ReadWelbezaRegistry("SolutionsInstalled", out strSolutions);
+            HotFixCommon.ReadWelbezaRegistry("Internet Address", out strInternetAddress);
+            HotFixCommon.ReadWelbezaRegistry("Communication Protocol", out strCommProtocol);
             // The mode is SINGLE only when both flags are "1"; since the caller has already
             // checked SolutionsInstalled, in practice this depends on WebServicesInstalled. If
             // either value is left null, Equals throws and the caller's catch logs it.

@@ -454,10 +454,10 @@ namespace HotFixCommonWorkSpace
             sbErrorContent = new StringBuilder(200);
 
             sbErrorContent.Append("<ERROR>");
+            sbErrorContent.Append("<FUNCTIONNAME>" + StackTrace + "</FUNCTIONNAME>");
             if (ExcepObj == null)
             {
                 sbErrorContent.Append("<MESSAGE>" + message + "</MESSAGE>");
-                sbErrorContent.Append("<FUNCTIONNAME>" + StackTrace + "</FUNCTIONNAME>");
             }
             else
             {
@@ -1724,7 +1724,9 @@ namespace HotFixCommonWorkSpace
         public enum ErrorType
         {
             Error = 0,
-            Exception
+            Exception,
+            FatalError,
+            MajorError
         }
     }
 }

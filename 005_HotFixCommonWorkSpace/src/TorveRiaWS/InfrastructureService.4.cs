@@ -9,6 +9,44 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
     
     public partial class InfrastructureService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
+        private DeleteEntityInstancesCompletedEventHandler bq;
+        
+        private GenerateImportExcelTemplateForEntityCompletedEventHandler br;
+        
+        private CopyEntityInstanceCompletedEventHandler bs;
+        
+        private DeleteFacetInstancesCompletedEventHandler bt;
+        
+        private StampEvent1CompletedEventHandler bu;
+        
+        private GetTenantSettingNodeCompletedEventHandler bv;
+        
+        private SynchronizeFileOnWebServiceMachineCompletedEventHandler bw;
+        
+        private UpdateWCFConfigurationCompletedEventHandler bx;
+        
+        private GetAllProtectedFoldersCompletedEventHandler bz;
+        
+        private CreateEntityInstanceAndExecuteSPCompletedEventHandler ca;
+        
+        private UpdateEntityInstanceAndExecuteSPCompletedEventHandler cb;
+        
+        private DeleteEntityInstanceAndExecuteSPCompletedEventHandler cc;
+        
+        private GetProductLicenseInfoCompletedEventHandler cd;
+        
+        private RaiseLicenseRelatedAlertsCompletedEventHandler ce;
+        
+        private BatchUpdateEntityFacetInstancesInJobCompletedEventHandler cf;
+        
+        private ProcessChangeXMLForRelationshipCompletedEventHandler cg;
+        
+        private GetFormattedUserNameCompletedEventHandler ch;
+        
+        private UpdateUserPersonalization2CompletedEventHandler ci;
+        
+        private GetRegisteryKeyCompletedEventHandler cj;
+        
         /// <remarks/>
         public event DeleteEntityInstancesCompletedEventHandler DeleteEntityInstancesCompleted {
             // Every event in this class stores its handlers in a private delegate field, and
@@ -177,18 +215,18 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
         
         /// <summary>
         /// This runs on the synchronization context captured when the async call started. If no
-        /// handler is attached in field a when the call completes, the result and any error are
+        /// handler is attached to ConnectCompleted when the call completes, the result and any error are
         /// silently dropped.
         /// </summary>
         private void OnConnectOperationCompleted(object arg) {
-            if ((this.a != null)) {
+            if ((this.ConnectCompleted != null)) {
                 // The cast assumes the argument is the InvokeCompletedEventArgs that
                 // SoapHttpClientProtocol passes to the callback. Any other argument type throws
                 // InvalidCastException here.
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // Error and Cancelled are forwarded as they are. Reading the result from the event
                 // args on a failed or cancelled call throws instead of returning a value.
-                this.a(this, new ConnectCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ConnectCompleted(this, new ConnectCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -220,11 +258,11 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
         }
         
         private void OnIsSessionValidOperationCompleted(object arg) {
-            // The completion is only raised when a handler is present in field b. Subscribing
+            // The completion is only raised when a handler is attached to IsSessionValidCompleted. Subscribing
             // after the call has already completed will not deliver that result.
-            if ((this.b != null)) {
+            if ((this.IsSessionValidCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.b(this, new IsSessionValidCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.IsSessionValidCompleted(this, new IsSessionValidCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -255,11 +293,11 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
         }
         
         private void OnSignOutOperationCompleted(object arg) {
-            // The SignOut completion uses field c. Its handler must be attached before
+            // The SignOut completion raises SignOutCompleted. Its handler must be attached before
             // SignOutAsync is called to observe the outcome.
-            if ((this.c != null)) {
+            if ((this.SignOutCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.c(this, new SignOutCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SignOutCompleted(this, new SignOutCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -285,12 +323,84 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
         }
         
         private void OnInvalidateOMCacheOperationCompleted(object arg) {
-            // The InvalidateOMCache completion uses field d, following the same rule: no handler
+            // The InvalidateOMCache completion raises InvalidateOMCacheCompleted, following the same rule: no handler
             // attached means no notice of success or failure.
-            if ((this.d != null)) {
+            if ((this.InvalidateOMCacheCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.d(this, new InvalidateOMCacheCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.InvalidateOMCacheCompleted(this, new InvalidateOMCacheCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ALServiceHeaderValue")]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/ImpersonateUser", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string ImpersonateUser(string LoginName, string TenantName, string SessionGUID, string IPAddress, string Mode, string CallerIdentity, ref ulong SessionID, ref string UserInfoXML) {
+            object[] results = this.Invoke("ImpersonateUser", new object[] {
+                        LoginName,
+                        TenantName,
+                        SessionGUID,
+                        IPAddress,
+                        Mode,
+                        CallerIdentity,
+                        SessionID,
+                        UserInfoXML});
+            SessionID = ((ulong)(results[1]));
+            UserInfoXML = ((string)(results[2]));
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ALServiceHeaderValue")]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/SystemConnect", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string SystemConnect(string LoginName, string UserPassword, ref string SessionGUID) {
+            object[] results = this.Invoke("SystemConnect", new object[] {
+                        LoginName,
+                        UserPassword,
+                        SessionGUID});
+            SessionGUID = ((string)(results[1]));
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ALServiceHeaderValue")]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetAllTenants", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetAllTenants(ref string TenantListXML) {
+            object[] results = this.Invoke("GetAllTenants", new object[] {
+                        TenantListXML});
+            TenantListXML = ((string)(results[1]));
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ALServiceHeaderValue")]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetTenantXml", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetTenantXml(string TenantName, ref string TenantXml) {
+            object[] results = this.Invoke("GetTenantXml", new object[] {
+                        TenantName,
+                        TenantXml});
+            TenantXml = ((string)(results[1]));
+            return ((string)(results[0]));
+        }
+        
+        /// <remarks/>
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ALServiceHeaderValue")]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://tempuri.org/GetWebServiceSharedDrivePath", RequestNamespace="http://tempuri.org/", ResponseNamespace="http://tempuri.org/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public string GetWebServiceSharedDrivePath() {
+            object[] results = this.Invoke("GetWebServiceSharedDrivePath", new object[0]);
+            return ((string)(results[0]));
+        }
+        
+        private bool IsLocalFileSystemWebService(string url) {
+            if (((url == null) 
+                        || (url == string.Empty))) {
+                return false;
+            }
+            System.Uri wsUri = new System.Uri(url);
+            if (((wsUri.Port >= 1024) 
+                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
+                return true;
+            }
+            return false;
         }
     }
 }
