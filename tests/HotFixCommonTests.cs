@@ -13,7 +13,7 @@ namespace HotFix.Tests
         /// <summary>A value encrypted with the registry's m_HashKey decrypts back; one from m_Previous_HashKey falls back to that key.</summary>
         public static void Aes256RoundTripAndPreviousKeyFallBack()
         {
-            SampleInstallation.SetRegistry(KeyPath, "m_HashKey", "current-key");
+            SampleInstallation.SetRegistry(KeyPath, "m_HashKey", "sample-hash-key");
             SampleInstallation.SetRegistry(KeyPath, "m_Previous_HashKey", "previous-key");
 
             string encrypted = HotFixCommon.encryptStringUsingAES256("Data Source=db;Password=p");

@@ -9,6 +9,9 @@ namespace HotFix.Tests
     static class SampleInstallation
     {
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "hotfix-tests-" + Guid.NewGuid().ToString("N")) + "/";
+        public static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs")) + "/";
+        const string ServicePort = "18089";
+        static bool serviceStarted;
 
         static SampleInstallation()
         {
@@ -32,6 +35,40 @@ namespace HotFix.Tests
         public static string Read(string relativePath)
         {
             return File.Exists(Root + relativePath) ? File.ReadAllText(Root + relativePath) : "";
+        }
+
+        /// <summary>Copies the sample installation of stubs/ into Root and writes the registry values that stubs/set-registry.sh
+        /// writes (here in this process, since Mono keeps the registry keys it has read in memory).</summary>
+        public static void UseSample()
+        {
+            Shell("cp -r \"" + Stubs + "installation/.\" \"" + Root + "\"");
+            SetRegistry(@"SOFTWARE\Welbeza", "Installed Path", Root);
+            SetRegistry(@"SOFTWARE\Welbeza", "Port Number", ServicePort);
+            foreach (string name in new[] { "SolutionsInstalled", "WebServicesInstalled" })
+                SetRegistry(@"SOFTWARE\Welbeza", name, "1");
+            foreach (string name in new[] { "CatalogerInstalled", "MediaServer Installed", "BusinessEventsServer Installed" })
+                SetRegistry(@"SOFTWARE\Welbeza", name, "0");
+            SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "m_HashKey", "sample-hash-key");
+            SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "SystemUserName", "system");
+            SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "SystemUserPwd", "sample-password");
+        }
+
+        /// <summary>Serves the web-service stand-in of stubs/ on loopback, as the README does, until this process ends.</summary>
+        public static void StartService()
+        {
+            if (serviceStarted) return;
+            Shell("\"" + Stubs + "aspnet-host.sh\" start \"" + Stubs + "\" " + ServicePort);
+            serviceStarted = true;
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Shell("\"" + Stubs + "aspnet-host.sh\" stop " + ServicePort);
+        }
+
+        static void Shell(string command)
+        {
+            using (Process p = Process.Start(new ProcessStartInfo("sh", "-c '" + command + "'") { UseShellExecute = false }))
+            {
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new Exception(command + " exited with " + p.ExitCode);
+            }
         }
 
         /// <summary>Starts a step's program with mono, as the README does, and waits for it.</summary>
