@@ -11,7 +11,7 @@ namespace HotFix.Tests
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "hotfix-tests-" + Guid.NewGuid().ToString("N")) + "/";
         public static readonly string Stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs")) + "/";
         const string ServicePort = "18089";
-        static bool serviceStarted;
+        static readonly System.Collections.Generic.HashSet<string> startedPorts = new System.Collections.Generic.HashSet<string>();
 
         static SampleInstallation()
         {
@@ -56,10 +56,16 @@ namespace HotFix.Tests
         /// <summary>Serves the web-service stand-in of stubs/ on loopback, as the README does, until this process ends.</summary>
         public static void StartService()
         {
-            if (serviceStarted) return;
-            Shell("\"" + Stubs + "aspnet-host.sh\" start \"" + Stubs + "\" " + ServicePort);
-            serviceStarted = true;
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => Shell("\"" + Stubs + "aspnet-host.sh\" stop " + ServicePort);
+            StartSite(Stubs, ServicePort);
+        }
+
+        /// <summary>Serves an ASP.NET site folder on a loopback port with stubs/aspnet-host.sh until this process ends.</summary>
+        public static void StartSite(string folder, string port)
+        {
+            if (startedPorts.Contains(port)) return;
+            Shell("\"" + Stubs + "aspnet-host.sh\" start \"" + folder + "\" " + port);
+            startedPorts.Add(port);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Shell("\"" + Stubs + "aspnet-host.sh\" stop " + port);
         }
 
         static void Shell(string command)
