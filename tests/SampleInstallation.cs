@@ -41,8 +41,9 @@ namespace HotFix.Tests
         /// writes (here in this process, since Mono keeps the registry keys it has read in memory).</summary>
         public static void UseSample()
         {
-            // The sample names its files under /tmp/hotfix-install/, the folder of the README.
-            Shell("cp -r \"" + Stubs + "installation/.\" \"" + Root + "\" && grep -rlZ /tmp/hotfix-install/ \"" + Root + "\" | xargs -0 -r sed -i \"s#/tmp/hotfix-install/#" + Root + "#g\"");
+            // Each test starts from the sample alone, keeping the registry; the sample names its files
+            // under /tmp/hotfix-install/, the folder of the README.
+            Shell("find \"" + Root + "\" -mindepth 1 -maxdepth 1 ! -name registry -exec rm -rf {} + && cp -r \"" + Stubs + "installation/.\" \"" + Root + "\" && grep -rlZ /tmp/hotfix-install/ \"" + Root + "\" | xargs -0 -r sed -i \"s#/tmp/hotfix-install/#" + Root + "#g\"");
             SetRegistry(@"SOFTWARE\Welbeza", "Installed Path", Root);
             SetRegistry(@"SOFTWARE\Welbeza", "Port Number", ServicePort);
             foreach (string name in new[] { "SolutionsInstalled", "WebServicesInstalled" })

@@ -3,7 +3,8 @@
  * features. The list is kept as a tenant-specific copy in the MigrationBinaries folder, so each
  * tenant has its own IsProcessed marks. Once the tenant is impersonated, each Feature element
  * under each Solution is checked: those already marked Yes are skipped, and the rest get
- * IsProcessed set to Yes in the loaded document, with start and finish logged. Any exception is
+ * IsProcessed set to Yes in the loaded document, which is then saved back to the tenant's copy,
+ * with start and finish logged. Any exception is
  * written to the error store and both logs before the installer is aborted.
  */
 using System;
@@ -168,6 +169,8 @@ namespace DataMigrationCommonWorkSpaceForHotFix
 
                     HotFixCommon.WriteLog(TenantLogFileName, "Migration for Solution " + strSolutionName + " completed.");
                 }
+                // The path variable was handed to ImpersonateUser above, so the tenant copy's path is built again.
+                xmlUpdatedConfigDoc.Save(HotFixCommon.GetBasePath() + @"MigrationBinaries\" + TenantName + "_" + HotFixCommon.getDataMigrationSolutionListConfigXMLName(xpCurrentUpdateNode));
 
   
 

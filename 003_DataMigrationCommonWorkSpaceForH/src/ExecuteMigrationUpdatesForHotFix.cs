@@ -143,17 +143,17 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                         xpNav = xmldoc.CreateNavigator();
 
                         // Check if TenantName node exists or not
-                        if (xpNav.SelectSingleNode("AssetlinkHotFixList/" + tmpTentant + "_AssetlinkHotFixes") == null)
+                        if (xpNav.SelectSingleNode("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes") == null)
                         {
                             //There are no migrations defined for the TenantName
-                            LogMessage = "<" + tmpTentant + "_" + xpNav.SelectSingleNode("AssetlinkHotFixList/AssetlinkHotFixes").Name + ">";
+                            LogMessage = "<" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
                             // When the tenant has no section of its own yet, a new element is
                             // built by wrapping the template section's inner XML in an element
                             // named with the tenant, an underscore and the template element's
                             // name. For tenant T1 the element name is therefore "T1_" followed by
                             // the template name.
-                            LogMessage = LogMessage + xpNav.SelectSingleNode("AssetlinkHotFixList/AssetlinkHotFixes").InnerXml;
-                            LogMessage = LogMessage + "</" + tmpTentant + "_" + xpNav.SelectSingleNode("AssetlinkHotFixList/AssetlinkHotFixes").Name + ">";
+                            LogMessage = LogMessage + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").InnerXml;
+                            LogMessage = LogMessage + "</" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
                             // Replacing the root's InnerXml reparses all of its children and
                             // appends the new tenant section. The file is saved at once, so the
                             // section exists on later runs and the navigator, which reads the live
@@ -162,7 +162,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                             xmldoc.Save(Path);
                         }
                         //Initialize navigator for Tenant
-                        xpTmpNav = xpNav.SelectSingleNode("AssetlinkHotFixList/" + tmpTentant + "_AssetlinkHotFixes/AssetlinkHotFix [@Source='Yes']");
+                        xpTmpNav = xpNav.SelectSingleNode("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes/WelbezaHotFix [@Source='Yes']");
                         // The step with Source='Yes' is the starting point. When no such step
                         // exists, the run logs the problem, writes an error and calls
                         // AbortInstaller.
@@ -187,20 +187,20 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                         }
 
                         // Get all the node of NTFSMigration. This change is made to solve the issue whether MigrationCompleted attribute should be made YES or not.
-                        expr = xpNav.Compile("AssetlinkHotFixList/" + tmpTentant + "_AssetlinkHotFixes/AssetlinkHotFix");
+                        expr = xpNav.Compile("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes/WelbezaHotFix");
                         // Sorting with XmlDataType.Number orders "10" after "9", so steps run in
                         // numeric Order even when the file lists them in another sequence.
                         expr.AddSort("@Order", XmlSortOrder.Ascending, XmlCaseOrder.UpperFirst, null, XmlDataType.Number);
 
                         // Execute NTFS Migration only for the last migration.
-                        if (xpNav.SelectSingleNode("AssetlinkHotFixList/" + tmpTentant + "_AssetlinkHotFixes/AssetlinkHotFix [@NewVersionMajorNumber='" + MajorNumber + "'] [@NewVersionMinorNumber='" + MinorNumber + "'] [@NewVersionUpdateNumber='" + UpdateNumber + "'] [@NewVersionHotFixNumber='" + HotFixNumber + "']") != null)
+                        if (xpNav.SelectSingleNode("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes/WelbezaHotFix [@NewVersionMajorNumber='" + MajorNumber + "'] [@NewVersionMinorNumber='" + MinorNumber + "'] [@NewVersionUpdateNumber='" + UpdateNumber + "'] [@NewVersionHotFixNumber='" + HotFixNumber + "']") != null)
                         {
                             // The NTFS restore runs once per tenant, before any step, and only
                             // when some step's NewVersion attributes equal the installed version.
                             // Its log name is built from the starting step's old version and the
                             // installed version.
                             TenantLogFileName = GetNTFSRestorationLogFileName(tmpTentant, xpTmpNav);
-                            NTFSMigration(xpNav.SelectSingleNode("AssetlinkHotFixList/" + tmpTentant + "_AssetlinkHotFixes/AssetlinkHotFix [@NewVersionMajorNumber='" + MajorNumber + "'] [@NewVersionMinorNumber='" + MinorNumber + "'] [@NewVersionUpdateNumber='" + UpdateNumber + "'] [@NewVersionHotFixNumber='" + HotFixNumber + "']"), tmpTentant);
+                            NTFSMigration(xpNav.SelectSingleNode("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes/WelbezaHotFix [@NewVersionMajorNumber='" + MajorNumber + "'] [@NewVersionMinorNumber='" + MinorNumber + "'] [@NewVersionUpdateNumber='" + UpdateNumber + "'] [@NewVersionHotFixNumber='" + HotFixNumber + "']"), tmpTentant);
                         }
                         #endregion
 
@@ -382,15 +382,15 @@ namespace DataMigrationCommonWorkSpaceForHotFix
         /// <summary>
         /// When UpdateNumber is "0", the name joins tenant, old version and installed version. For
         /// tenant T1, old 5.3 U0 HF1 and installed 5.4 U0 HF2 it gives
-        /// "T1_53_U0_HF1_To_54_U0_HF2_NTFSRestorationLog.txt". Otherwise only the installed version
-        /// parts are used.
+        /// "T1_53_U0_HF1_To_54_U0_HF2_NTFSRestorationLog", to which WriteLog adds ".txt". Otherwise only
+        /// the installed version parts are used.
         /// </summary>
         private string GetNTFSRestorationLogFileName(string TenantName, XPathNavigator xpTmpNav)
         {
             string TenantLogFileName = null;
             if (UpdateNumber == "0") // Hotfix Installation
             {
-                TenantLogFileName = TenantName + "_" + xpTmpNav.GetAttribute("OldVersionMajorNumber", "") + xpTmpNav.GetAttribute("OldVersionMinorNumber", "") + "_U" + xpTmpNav.GetAttribute("OldVersionUpdateNumber", "") + "_HF" + xpTmpNav.GetAttribute("OldVersionHotFixNumber", "") + "_To_" + MajorNumber + MinorNumber + "_U" + UpdateNumber + "_HF" + HotFixNumber + "_NTFSRestorationLog.txt";
+                TenantLogFileName = TenantName + "_" + xpTmpNav.GetAttribute("OldVersionMajorNumber", "") + xpTmpNav.GetAttribute("OldVersionMinorNumber", "") + "_U" + xpTmpNav.GetAttribute("OldVersionUpdateNumber", "") + "_HF" + xpTmpNav.GetAttribute("OldVersionHotFixNumber", "") + "_To_" + MajorNumber + MinorNumber + "_U" + UpdateNumber + "_HF" + HotFixNumber + "_NTFSRestorationLog";
             }
             else // Market Release Instatllation
             {
@@ -497,13 +497,13 @@ namespace DataMigrationCommonWorkSpaceForHotFix
         }
 
         /// <summary>
-        /// Ignores the step attributes and returns whatever CreateBackupFolderPath gives.
-        /// NTFSMigration stores the result in NTFSMigrationBackupFolder.
+        /// Ignores the step attributes and returns CreateBackupFolderPath with a trailing separator,
+        /// as the XML migration joins it. NTFSMigration stores the result in NTFSMigrationBackupFolder.
         /// </summary>
         private string getNTFSMigrationBackupFolderName(XPathNavigator xpNavCurr)
         {
             string filename = null;
-            filename = HotFixCommon.CreateBackupFolderPath();
+            filename = HotFixCommon.CreateBackupFolderPath() + @"\";
             return filename;
         }
 
@@ -740,9 +740,9 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                     #region Set Exlclude List
                     // Get the exclude file and constrict the string.
                     xpnavExclude = xpnavFile.Select("ExcludeList/ExcludeFile");
-                    // Exclude entries are normalised to backslashes before comparison, so both
-                    // sides use the same separator.
-                    DirectoryName = DirectoryName.Replace("/", @"\");
+                    // Exclude entries and the subfolder are normalised to backslashes before
+                    // comparison, so both sides use the same separator.
+                    string SubDirectoryName = DirectoryList[i].Replace("/", @"\");
                     while (xpnavExclude.MoveNext())
                     {
                         // SetValue writes the substituted text into the ExcludeFile node itself.
@@ -753,16 +753,16 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                         xpnavExclude.Current.SetValue(xpnavExclude.Current.Value.Replace("$TENANTFOLDER$", str_TenantName));
                         strTemp = xpnavExclude.Current.Value;
                         strTemp = strTemp.Replace("/", "\\");
-                        // An entry equal to the folder being processed, or one that contains that
-                        // folder path as a substring, marks it as excluded and ends the scan.
-                        if (strTemp == DirectoryName)
+                        // An entry equal to the subfolder, or one that contains that subfolder
+                        // path as a substring, marks it as excluded and ends the scan.
+                        if (strTemp == SubDirectoryName)
                         {
                             IsExcludeSubFolder = true;
                             break;
                         }
                         else
                         {
-                            if (strTemp.Contains(DirectoryName))
+                            if (strTemp.Contains(SubDirectoryName))
                             {
                                 IsExcludeSubFolder = true;
                                 break;
@@ -1347,7 +1347,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                     RestorePath = str_Files[i];
                     // Swapping the backup root prefix for the base path turns "K\Web\T1\x.config"
                     // into the matching installation path.
-                    RestorePath = RestorePath.Replace(HotFixCommon.CreateBackupFolderPath() + @"\", HotFixCommon.GetBasePath());
+                    RestorePath = RestorePath.Replace(HotFixCommon.CreateBackupFolderPath() + System.IO.Path.DirectorySeparatorChar, HotFixCommon.GetBasePath());
 
                     BackUpPath = str_Files[i];
                     file = new FileInfo(RestorePath);
@@ -1533,6 +1533,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
             try
             {
                 BackUpPath = FilePath.Replace(HotFixCommon.GetBasePath(), HotFixCommon.CreateBackupFolderPath() + @"\");
+                BackUpPath = BackUpPath.Replace(System.IO.Path.DirectorySeparatorChar, '\\');
                 BackUpPath = BackUpPath.Replace(@"\" + TenantName + @"\", @"\" + TenantName + @"\" + XMLMigrationBackupFolder + @"\");
 
                 XMLfile = new FileInfo(BackUpPath);
