@@ -50,6 +50,8 @@ namespace HotFix.Tests
                 SetRegistry(@"SOFTWARE\Welbeza", name, "1");
             foreach (string name in new[] { "CatalogerInstalled", "MediaServer Installed", "BusinessEventsServer Installed" })
                 SetRegistry(@"SOFTWARE\Welbeza", name, "0");
+            SetRegistry(@"SOFTWARE\Welbeza", "Communication Protocol", "HTTP://");
+            SetRegistry(@"SOFTWARE\Welbeza", "Internet Address", "127.0.0.1");
             SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "m_HashKey", "sample-hash-key");
             SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "SystemUserName", "system");
             SetRegistry(@"SOFTWARE\WELBEZA\BRALAVELEncryptionKey", "SystemUserPwd", "sample-password");

@@ -248,9 +248,9 @@ namespace UpdateTenantFoldersForHotFix
                         // file.
                         sInstallLocation = fileNodeIterator.Current.Value;
 
-                        // Only paths containing \ClientTemplate, in any letter case, are copied;
-                        // every other entry in the list is skipped.
-                        if (sInstallLocation.ToUpper().Contains("\\CLIENTTEMPLATE"))
+                        // Only paths containing \ClientTemplate, in any letter case and with either
+                        // separator, are copied; every other entry in the list is skipped.
+                        if (sInstallLocation.Replace('/', '\\').ToUpper().Contains("\\CLIENTTEMPLATE"))
                         {
                             copyingFilePath = sInstallLocation;
                             // Replace is case-sensitive and swaps every occurrence, so for tenant
@@ -366,10 +366,10 @@ namespace UpdateTenantFoldersForHotFix
                                     temp = copyingFilePath.Substring(HotFixCommon.GetInstallationDir().Length);
                                     temp = HotFixCommon.GetInstallationDir() + temp.Replace(TenantName, "ClientTemplate");
                                     // The source, re-rooted at the base path, is compared ignoring
-                                    // case. When the base path equals the installation directory,
+                                    // case and separator style. When the base path equals the installation directory,
                                     // this reduces to a case-insensitive form of the match above
                                     // and also covers .xml files.
-                                    if ((string.Compare(sInstallLocation.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.GetBasePath()), temp, true) == 0))
+                                    if ((string.Compare(sInstallLocation.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.GetBasePath()).Replace('/', '\\'), temp.Replace('/', '\\'), true) == 0))
                                     {
                                         TenantFileInfo = new System.IO.FileInfo(copyingFilePath);
                                         if (!Directory.Exists(TenantFileInfo.DirectoryName)) Directory.CreateDirectory(TenantFileInfo.DirectoryName);

@@ -1,0 +1,2 @@
+// Before the hot fix.
+var TENANT_NAME = "TenantA";
