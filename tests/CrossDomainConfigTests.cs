@@ -12,6 +12,7 @@ namespace HotFix.Tests
             Runner.Assert(Regex.IsMatch("www.example.com", pattern, RegexOptions.IgnoreCase), "subdomain of an allowed domain: " + pattern);
             Runner.Assert(Regex.IsMatch("partner.org", pattern, RegexOptions.IgnoreCase), "second allowed domain: " + pattern);
             Runner.Assert(!Regex.IsMatch("evil-example.net", pattern, RegexOptions.IgnoreCase), "foreign domain: " + pattern);
+            Runner.Assert(!Regex.IsMatch("www.examplezcom", pattern, RegexOptions.IgnoreCase), "lookalike of an allowed domain: " + pattern);
         }
     }
 }

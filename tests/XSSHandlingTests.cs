@@ -60,7 +60,7 @@ namespace HotFix.Tests
             Runner.Assert(status == 403 && answer.Contains("\"httpStatusCode\":\"403\"") && answer.Contains("\"message\":\"Malicious characters found in request\""), status + " " + answer);
         }
 
-        /// <summary>Script in a url-encoded form field is refused; the same in a field named ...RTEDITOR passes the hard scan and is caught by the soft one.</summary>
+        /// <summary>Script in a url-encoded form field is refused; markup in a field named ...RTEDITOR passes, and does not cover script in another field.</summary>
         public static void ScriptInAFormBodyIsForbidden()
         {
             string answer;
@@ -69,6 +69,9 @@ namespace HotFix.Tests
 
             status = Send("/Default.aspx", null, "application/x-www-form-urlencoded", "NotesRTEDITOR=%3Cb%3Ebold%3C%2Fb%3E%3Cstyle%3E", out answer);
             Runner.Assert(status == 200, "markup allowed in a rich text editor: " + status + " " + answer);
+
+            status = Send("/Default.aspx", null, "application/x-www-form-urlencoded", "NotesRTEDITOR=hello&name=<script>alert(1)</script>", out answer);
+            Runner.Assert(status == 403, "script beside a clean rich text editor: " + status + " " + answer);
         }
 
         /// <summary>A multipart body is soft-scanned: script is refused, other markup passes.</summary>

@@ -219,6 +219,7 @@ namespace PostInstallationUpdateForHotFix
                 }
                 sVirtualIP = HotFixCommon.ReadMigrationConfiguration("MigrationConfiguration/DeploymentDetails/SolutionVirtualIP");
                 sCommunicationProtocol = HotFixCommon.ReadMigrationConfiguration("MigrationConfiguration/DeploymentDetails/CommunicationProtocol");
+                sASPNETStateServiceIP = HotFixCommon.ReadMigrationConfiguration("MigrationConfiguration/DeploymentDetails/ASPNETSessionStateService");
 
                 // Solutions group. Each file is rewritten only when IsFileDroppedByInstaller
                 // accepts its path, and each has its own try and catch. A failing file is logged
@@ -1941,7 +1942,7 @@ namespace PostInstallationUpdateForHotFix
                             else
                             {
                                 string IsFLVProcessorOnSameNetwork = null;
-                                IsFLVProcessorOnSameNetwork = HotFixCommon.getValueFromBackupFile(HotFixCommon.GetInstallationDir() + @"Binaries\Cataloger.exe.Config", "configuration/appSettings/add [@key='IMAGEPROCESSOR_ISONSAMENETWORK']", "value");
+                                IsFLVProcessorOnSameNetwork = HotFixCommon.getValueFromBackupFile(HotFixCommon.GetInstallationDir() + @"Binaries\Cataloger.exe.Config", "configuration/appSettings/add [@key='FLVGENERATOR_ISONSAMENETWORK']", "value");
                                 if (string.IsNullOrEmpty(IsFLVProcessorOnSameNetwork))
                                     IsFLVProcessorOnSameNetwork = "TRUE";
 
@@ -2336,7 +2337,7 @@ namespace PostInstallationUpdateForHotFix
                             // TanentData starts null, and concatenating onto null yields just the
                             // right-hand text. Two tenants named A and B give <Tenant Name="A"
                             // /><Tenant Name="B" />.
-                            TanentData = TanentData + "<Tenant Name=\"" + xmlAttributeCachedNavigator.Current.GetAttribute("Name", "") + "\" />";
+                            TanentData = TanentData + "<Tenant Name=\"" + System.Security.SecurityElement.Escape(xmlAttributeCachedNavigator.Current.GetAttribute("Name", "")) + "\" />";
                         }
                         // No tenants in the backup leaves TanentData null, so the hot-fixed file
                         // keeps its own TenantList untouched.
@@ -2365,9 +2366,8 @@ namespace PostInstallationUpdateForHotFix
                 #region 2.6.6.1 <SharedDriveRoot_Solutions> tag
                 // Builds the folder layout on the Solutions root and copies the installed XML
                 // files there. Folder names are appended directly, so the root is expected to end
-                // with a separator. File.Copy with two arguments throws when the target exists,
-                // and with no try of its own here, that reaches the outer catch and aborts the
-                // installer.
+                // with a separator. File.Copy overwrites a copy that an earlier install left on
+                // the share.
                 if (!string.IsNullOrEmpty(sSolutionsSharedDrivePath))
                 {
                     if (!System.IO.Directory.Exists(sSolutionsSharedDrivePath + "DashboardImages"))
@@ -2390,35 +2390,35 @@ namespace PostInstallationUpdateForHotFix
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\Assetlink.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink.xml", sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink.xml", sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'Assetlink.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\ALCleanUp.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\ALCleanUp.xml", sSolutionsSharedDrivePath + @"Configuration\XML\ALCleanUp.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\ALCleanUp.xml", sSolutionsSharedDrivePath + @"Configuration\XML\ALCleanUp.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'ALCleanUp.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\ALCleanUp.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml", sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml", sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'Assetlink Queue Manager Config.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml", sSolutionsSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml", sSolutionsSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'MediaRequestRouter.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml", sSolutionsSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml", sSolutionsSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'FrameWork_Tree.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml");
                     }
                 }
@@ -2445,35 +2445,35 @@ namespace PostInstallationUpdateForHotFix
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\Assetlink.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink.xml", sWebservicesSharedDrivePath + @"Configuration\XML\Assetlink.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink.xml", sWebservicesSharedDrivePath + @"Configuration\XML\Assetlink.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'Assetlink.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\ALCleanUp.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\ALCleanUp.xml", sWebservicesSharedDrivePath + @"Configuration\XML\ALCleanUp.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\ALCleanUp.xml", sWebservicesSharedDrivePath + @"Configuration\XML\ALCleanUp.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'ALCleanUp.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\ALCleanUp.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml", sWebservicesSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\Assetlink Queue Manager Config.xml", sWebservicesSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'Assetlink Queue Manager Config.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\Assetlink Queue Manager Config.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml", sWebservicesSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\MediaRequestRouter.xml", sWebservicesSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'MediaRequestRouter.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\MediaRequestRouter.xml");
 
                     }
                     sConfigFilePath = sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml";
                     if (HotFixCommon.IsFileDroppedByInstaller(sConfigFilePath))
                     {
-                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml", sWebservicesSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml");
+                        System.IO.File.Copy(sInstallationDir + @"Configuration\XML\FrameWork_Tree.xml", sWebservicesSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml", true);
                         HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Copied 'FrameWork_Tree.xml' to " + sSolutionsSharedDrivePath + @"Configuration\XML\FrameWork_Tree.xml");
                     }
                 }

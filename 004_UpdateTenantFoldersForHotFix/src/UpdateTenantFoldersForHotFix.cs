@@ -12,6 +12,7 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Text;
+using System.Text.RegularExpressions;
 
 using HotFixCommonWorkSpace;
 namespace UpdateTenantFoldersForHotFix
@@ -206,6 +207,7 @@ namespace UpdateTenantFoldersForHotFix
             string copyingFilePath = null;
             string checkTenant = null;
             string temp = null;
+            string sRoot = null;
             try
             {
                 #region Fetch AppPath
@@ -362,9 +364,11 @@ namespace UpdateTenantFoldersForHotFix
                                     }
                                     temp = "";
                                     // This check runs for every matched file whatever the base
-                                    // path is; the same template path is rebuilt here.
-                                    temp = copyingFilePath.Substring(HotFixCommon.GetInstallationDir().Length);
-                                    temp = HotFixCommon.GetInstallationDir() + temp.Replace(TenantName, "ClientTemplate");
+                                    // path is; the template path is rebuilt under the root the
+                                    // file lives in, as for its backup above.
+                                    sRoot = copyingFilePath.Contains(HotFixCommon.GetBasePath()) ? HotFixCommon.GetBasePath() : HotFixCommon.GetInstallationDir();
+                                    temp = copyingFilePath.Substring(sRoot.Length);
+                                    temp = sRoot + temp.Replace(TenantName, "ClientTemplate");
                                     // The source, re-rooted at the base path, is compared ignoring
                                     // case and separator style. When the base path equals the installation directory,
                                     // this reduces to a case-insensitive form of the match above
@@ -650,7 +654,7 @@ namespace UpdateTenantFoldersForHotFix
                                 strWebServicesURL = node.Attributes.GetNamedItem("value").Value;
                                 if (strWebServicesURL.ToUpper().Contains("LOCALHOST/"))
                                 {
-                                    strWebServicesURL = strWebServicesURL.Replace("localhost/", webServiceMachineIP + "/");
+                                    strWebServicesURL = Regex.Replace(strWebServicesURL, "localhost/", webServiceMachineIP + "/", RegexOptions.IgnoreCase);
                                     node.Attributes.GetNamedItem("value").Value = strWebServicesURL;
                                     Console.WriteLine("\"" + strWebServicesURL + "\" is set a value for node with key \"" + node.Attributes.GetNamedItem("key").Value + "\"");
                                     HotFixCommon.WriteLog("2_TenantFolderUpdationLog", "\"" + strWebServicesURL + "\" is set a value for node with key \"" + node.Attributes.GetNamedItem("key").Value + "\""); //log

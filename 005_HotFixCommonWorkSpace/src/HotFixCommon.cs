@@ -216,6 +216,11 @@ namespace HotFixCommonWorkSpace
             {
                 throw Exp;
             }
+            finally
+            {
+                if (RegValue != null)
+                    RegValue.Close();
+            }
         }
 
         /// <summary>
@@ -241,6 +246,11 @@ namespace HotFixCommonWorkSpace
             catch (Exception Exp)
             {
                 throw Exp;
+            }
+            finally
+            {
+                if (RegValue != null)
+                    RegValue.Close();
             }
         }
 
@@ -1348,11 +1358,15 @@ namespace HotFixCommonWorkSpace
                     return null;
 
                 RetValue = Convert.ToString(Obj);
-                RegKey.Close();
             }
             catch (Exception Exp)
             {
                 throw Exp;
+            }
+            finally
+            {
+                if (RegKey != null)
+                    RegKey.Close();
             }
             return RetValue;
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Configuration;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Xml;
 namespace BRALAVEL.Solutions.Pages
 {
@@ -39,6 +41,7 @@ namespace BRALAVEL.Solutions.Pages
                 { 
                     _Partial = _eachNode.Attributes["Domain"].Value.Trim();
                     if (_Partial == "*") { AllowedHostPattern = ""; break; }
+                    _Partial = Regex.Escape(_Partial);
                     if (AllowedHostPattern == null) AllowedHostPattern = _Partial;
                     else AllowedHostPattern = AllowedHostPattern + "|" + _Partial;
                 }
@@ -51,6 +54,7 @@ namespace BRALAVEL.Solutions.Pages
         /// file only once per application. 
         /// </summary>
         /// <returns>string containing domains separated by | character</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string GetAllowDomainRegulareExpression()
         {
             if (AllowedHostPattern == null)

@@ -114,7 +114,8 @@ namespace BRALAVEL.Solutions.Pages
                                             WriteForbiddenResponse(_CurrentApplication, (Regex.Matches(actualRequestBody, "__AJAX_TARGETCONTROL").Count > 0));
                                             return;
                                         }
-                                        MatchCollection MC_HardScanResult2 = HardScanForMaliciousCharacters(_Request.Form[element], false);
+                                        // Scanned as a URL is, so that only the field's own hits count, not the raw body's.
+                                        MatchCollection MC_HardScanResult2 = HardScanForMaliciousCharacters(_Request.Form[element], true);
                                         eventRequestCount = eventRequestCount + MC_HardScanResult2.Count;
                                     }
                                     
