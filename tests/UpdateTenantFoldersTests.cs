@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace HotFix.Tests
 {
     public static class UpdateTenantFoldersTests
@@ -41,6 +43,28 @@ namespace HotFix.Tests
             string log = SampleInstallation.Read(Logs + "2_TenantFolderUpdationLog_TenantA.txt");
             Runner.Assert(log.Contains("Failed to copy file at " + SampleInstallation.Root + "TenantA\\Missing.js") && log.Contains("completed with 1 error(s)."), log);
             Runner.Assert(SampleInstallation.Read("TenantA/Common/JS/CustomControls_Common.js").Contains("EXPORT_ENABLED"), "run stopped at the failed file");
+        }
+
+        /// <summary>On a web-services machine whose shared drive root, outside the installation folder, is the base path, a
+        /// template .xml file replaces the tenant's file under the base path, after backing it up.</summary>
+        public static void XmlFileUnderTheBasePathIsUpdated()
+        {
+            string basePath = SampleInstallation.Root.TrimEnd('/') + "-base/";
+            Directory.CreateDirectory(basePath + "TenantA");
+            File.WriteAllText(basePath + "TenantA/Login.xml", "<Login version=\"old\" />");
+            SampleInstallation.UseSample();
+            SampleInstallation.StartService();
+            SampleInstallation.SetRegistry(@"SOFTWARE\Welbeza", "SolutionsInstalled", "0");
+            SampleInstallation.Write("ALServices/Web.Config", SampleInstallation.Read("ALServices/Web.Config")
+                .Replace("\"SHAREDDRIVEROOT\" value=\"\"", "\"SHAREDDRIVEROOT\" value=\"" + basePath + "\""));
+            SampleInstallation.Write("ClientTemplate/Login.xml", "<Login version=\"new\" />");
+            const string list = "ALBackupFileList_65__R1_U0_HF1.xml";
+            SampleInstallation.Write(list, SampleInstallation.Read(list) + "<File>" + SampleInstallation.Root + "ClientTemplate\\Login.xml</File>");
+
+            SampleInstallation.Run(Exe);
+
+            Runner.Assert(File.ReadAllText(basePath + "TenantA/Login.xml").Contains("new"), "tenant file under the base path not updated");
+            Runner.Assert(SampleInstallation.Read(Backup + "TenantA/Login.xml").Contains("old"), "tenant file not backed up");
         }
 
         /// <summary>When the service cannot be reached, the tenant list cannot be had and the installer is aborted
