@@ -7,6 +7,7 @@ namespace HotFix.Tests
         const string Exe = "UpdateTenantFoldersForHotFix.exe";
         const string Logs = "Logs/HOTFIXLOGS_65__R1_U0_HF1/Logs/";
         const string Backup = "OldInstallationBackup_Before_65__R1_U0_HF1/";
+        const string List = "ALBackupFileList_65__R1_U0_HF1.xml";
 
         /// <summary>004 on the sample copies the client template into both tenants the service lists, backing up the
         /// files it overwrites, and writes the tenant's settings into the copied web.config and script.</summary>
@@ -35,8 +36,7 @@ namespace HotFix.Tests
         {
             SampleInstallation.UseSample();
             SampleInstallation.StartService();
-            const string list = "ALBackupFileList_65__R1_U0_HF1.xml";
-            SampleInstallation.Write(list, "<File>" + SampleInstallation.Root + "ClientTemplate\\Missing.js</File>" + SampleInstallation.Read(list));
+            SampleInstallation.Write(List, "<File>" + SampleInstallation.Root + "ClientTemplate\\Missing.js</File>" + SampleInstallation.Read(List));
 
             SampleInstallation.Run(Exe);
 
@@ -58,8 +58,7 @@ namespace HotFix.Tests
             SampleInstallation.Write("ALServices/Web.Config", SampleInstallation.Read("ALServices/Web.Config")
                 .Replace("\"SHAREDDRIVEROOT\" value=\"\"", "\"SHAREDDRIVEROOT\" value=\"" + basePath + "\""));
             SampleInstallation.Write("ClientTemplate/Login.xml", "<Login version=\"new\" />");
-            const string list = "ALBackupFileList_65__R1_U0_HF1.xml";
-            SampleInstallation.Write(list, SampleInstallation.Read(list) + "<File>" + SampleInstallation.Root + "ClientTemplate\\Login.xml</File>");
+            SampleInstallation.Write(List, SampleInstallation.Read(List) + "<File>" + SampleInstallation.Root + "ClientTemplate\\Login.xml</File>");
 
             SampleInstallation.Run(Exe);
 
