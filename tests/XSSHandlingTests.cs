@@ -11,7 +11,7 @@ namespace HotFix.Tests
 
         static int Send(string path, string referer, string contentType, string body, out string answer)
         {
-            SampleInstallation.StartSite(SampleInstallation.Stubs + "../006_BRALAVELSolutionsPages/example", "18090");
+            SampleInstallation.StartSite(SampleInstallation.Stubs + "../BRALAVEL.Solutions.Pages/example", "18090");
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + path);
             request.Referer = referer;
             if (body != null)
