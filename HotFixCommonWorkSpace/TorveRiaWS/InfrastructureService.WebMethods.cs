@@ -9,159 +9,159 @@ namespace HotFixCommonWorkSpace.TorveRiaWS {
     
     public partial class InfrastructureService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        private DeleteEntityInstancesCompletedEventHandler bq;
+        private DeleteEntityInstancesCompletedEventHandler deleteEntityInstancesCompletedHandlers;
         
-        private GenerateImportExcelTemplateForEntityCompletedEventHandler br;
+        private GenerateImportExcelTemplateForEntityCompletedEventHandler generateImportExcelTemplateForEntityCompletedHandlers;
         
-        private CopyEntityInstanceCompletedEventHandler bs;
+        private CopyEntityInstanceCompletedEventHandler copyEntityInstanceCompletedHandlers;
         
-        private DeleteFacetInstancesCompletedEventHandler bt;
+        private DeleteFacetInstancesCompletedEventHandler deleteFacetInstancesCompletedHandlers;
         
-        private StampEvent1CompletedEventHandler bu;
+        private StampEvent1CompletedEventHandler stampEvent1CompletedHandlers;
         
-        private GetTenantSettingNodeCompletedEventHandler bv;
+        private GetTenantSettingNodeCompletedEventHandler getTenantSettingNodeCompletedHandlers;
         
-        private SynchronizeFileOnWebServiceMachineCompletedEventHandler bw;
+        private SynchronizeFileOnWebServiceMachineCompletedEventHandler synchronizeFileOnWebServiceMachineCompletedHandlers;
         
-        private UpdateWCFConfigurationCompletedEventHandler bx;
+        private UpdateWCFConfigurationCompletedEventHandler updateWCFConfigurationCompletedHandlers;
         
-        private GetAllProtectedFoldersCompletedEventHandler bz;
+        private GetAllProtectedFoldersCompletedEventHandler getAllProtectedFoldersCompletedHandlers;
         
-        private CreateEntityInstanceAndExecuteSPCompletedEventHandler ca;
+        private CreateEntityInstanceAndExecuteSPCompletedEventHandler createEntityInstanceAndExecuteSPCompletedHandlers;
         
-        private UpdateEntityInstanceAndExecuteSPCompletedEventHandler cb;
+        private UpdateEntityInstanceAndExecuteSPCompletedEventHandler updateEntityInstanceAndExecuteSPCompletedHandlers;
         
-        private DeleteEntityInstanceAndExecuteSPCompletedEventHandler cc;
+        private DeleteEntityInstanceAndExecuteSPCompletedEventHandler deleteEntityInstanceAndExecuteSPCompletedHandlers;
         
-        private GetProductLicenseInfoCompletedEventHandler cd;
+        private GetProductLicenseInfoCompletedEventHandler getProductLicenseInfoCompletedHandlers;
         
-        private RaiseLicenseRelatedAlertsCompletedEventHandler ce;
+        private RaiseLicenseRelatedAlertsCompletedEventHandler raiseLicenseRelatedAlertsCompletedHandlers;
         
-        private BatchUpdateEntityFacetInstancesInJobCompletedEventHandler cf;
+        private BatchUpdateEntityFacetInstancesInJobCompletedEventHandler batchUpdateEntityFacetInstancesInJobCompletedHandlers;
         
-        private ProcessChangeXMLForRelationshipCompletedEventHandler cg;
+        private ProcessChangeXMLForRelationshipCompletedEventHandler processChangeXMLForRelationshipCompletedHandlers;
         
-        private GetFormattedUserNameCompletedEventHandler ch;
+        private GetFormattedUserNameCompletedEventHandler getFormattedUserNameCompletedHandlers;
         
-        private UpdateUserPersonalization2CompletedEventHandler ci;
+        private UpdateUserPersonalization2CompletedEventHandler updateUserPersonalization2CompletedHandlers;
         
-        private GetRegisteryKeyCompletedEventHandler cj;
+        private GetRegisteryKeyCompletedEventHandler getRegisteryKeyCompletedHandlers;
         
         /// <remarks/>
         public event DeleteEntityInstancesCompletedEventHandler DeleteEntityInstancesCompleted {
             // Every event in this class stores its handlers in a private delegate field, and
             // subscribing adds to it with +=. Removing a handler that was never added has no
             // effect, and adding the same handler twice makes it run twice.
-            add { this.bq += value; }
-            remove { this.bq -= value; }
+            add { this.deleteEntityInstancesCompletedHandlers += value; }
+            remove { this.deleteEntityInstancesCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GenerateImportExcelTemplateForEntityCompletedEventHandler GenerateImportExcelTemplateForEntityCompleted {
-            add { this.br += value; }
-            remove { this.br -= value; }
+            add { this.generateImportExcelTemplateForEntityCompletedHandlers += value; }
+            remove { this.generateImportExcelTemplateForEntityCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event CopyEntityInstanceCompletedEventHandler CopyEntityInstanceCompleted {
-            add { this.bs += value; }
-            remove { this.bs -= value; }
+            add { this.copyEntityInstanceCompletedHandlers += value; }
+            remove { this.copyEntityInstanceCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event DeleteFacetInstancesCompletedEventHandler DeleteFacetInstancesCompleted {
-            add { this.bt += value; }
-            remove { this.bt -= value; }
+            add { this.deleteFacetInstancesCompletedHandlers += value; }
+            remove { this.deleteFacetInstancesCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event StampEvent1CompletedEventHandler StampEvent1Completed {
-            add { this.bu += value; }
-            remove { this.bu -= value; }
+            add { this.stampEvent1CompletedHandlers += value; }
+            remove { this.stampEvent1CompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GetTenantSettingNodeCompletedEventHandler GetTenantSettingNodeCompleted {
-            add { this.bv += value; }
-            remove { this.bv -= value; }
+            add { this.getTenantSettingNodeCompletedHandlers += value; }
+            remove { this.getTenantSettingNodeCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event SynchronizeFileOnWebServiceMachineCompletedEventHandler SynchronizeFileOnWebServiceMachineCompleted {
-            add { this.bw += value; }
-            remove { this.bw -= value; }
+            add { this.synchronizeFileOnWebServiceMachineCompletedHandlers += value; }
+            remove { this.synchronizeFileOnWebServiceMachineCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event UpdateWCFConfigurationCompletedEventHandler UpdateWCFConfigurationCompleted {
-            add { this.bx += value; }
-            remove { this.bx -= value; }
+            add { this.updateWCFConfigurationCompletedHandlers += value; }
+            remove { this.updateWCFConfigurationCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GetAllProtectedFoldersCompletedEventHandler GetAllProtectedFoldersCompleted {
-            add { this.bz += value; }
-            remove { this.bz -= value; }
+            add { this.getAllProtectedFoldersCompletedHandlers += value; }
+            remove { this.getAllProtectedFoldersCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event CreateEntityInstanceAndExecuteSPCompletedEventHandler CreateEntityInstanceAndExecuteSPCompleted {
-            add { this.ca += value; }
-            remove { this.ca -= value; }
+            add { this.createEntityInstanceAndExecuteSPCompletedHandlers += value; }
+            remove { this.createEntityInstanceAndExecuteSPCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event UpdateEntityInstanceAndExecuteSPCompletedEventHandler UpdateEntityInstanceAndExecuteSPCompleted {
-            add { this.cb += value; }
-            remove { this.cb -= value; }
+            add { this.updateEntityInstanceAndExecuteSPCompletedHandlers += value; }
+            remove { this.updateEntityInstanceAndExecuteSPCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event DeleteEntityInstanceAndExecuteSPCompletedEventHandler DeleteEntityInstanceAndExecuteSPCompleted {
-            add { this.cc += value; }
-            remove { this.cc -= value; }
+            add { this.deleteEntityInstanceAndExecuteSPCompletedHandlers += value; }
+            remove { this.deleteEntityInstanceAndExecuteSPCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GetProductLicenseInfoCompletedEventHandler GetProductLicenseInfoCompleted {
-            add { this.cd += value; }
-            remove { this.cd -= value; }
+            add { this.getProductLicenseInfoCompletedHandlers += value; }
+            remove { this.getProductLicenseInfoCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event RaiseLicenseRelatedAlertsCompletedEventHandler RaiseLicenseRelatedAlertsCompleted {
-            add { this.ce += value; }
-            remove { this.ce -= value; }
+            add { this.raiseLicenseRelatedAlertsCompletedHandlers += value; }
+            remove { this.raiseLicenseRelatedAlertsCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event BatchUpdateEntityFacetInstancesInJobCompletedEventHandler BatchUpdateEntityFacetInstancesInJobCompleted {
-            add { this.cf += value; }
-            remove { this.cf -= value; }
+            add { this.batchUpdateEntityFacetInstancesInJobCompletedHandlers += value; }
+            remove { this.batchUpdateEntityFacetInstancesInJobCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event ProcessChangeXMLForRelationshipCompletedEventHandler ProcessChangeXMLForRelationshipCompleted {
-            add { this.cg += value; }
-            remove { this.cg -= value; }
+            add { this.processChangeXMLForRelationshipCompletedHandlers += value; }
+            remove { this.processChangeXMLForRelationshipCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GetFormattedUserNameCompletedEventHandler GetFormattedUserNameCompleted {
-            add { this.ch += value; }
-            remove { this.ch -= value; }
+            add { this.getFormattedUserNameCompletedHandlers += value; }
+            remove { this.getFormattedUserNameCompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event UpdateUserPersonalization2CompletedEventHandler UpdateUserPersonalization2Completed {
-            add { this.ci += value; }
-            remove { this.ci -= value; }
+            add { this.updateUserPersonalization2CompletedHandlers += value; }
+            remove { this.updateUserPersonalization2CompletedHandlers -= value; }
         }
         
         /// <remarks/>
         public event GetRegisteryKeyCompletedEventHandler GetRegisteryKeyCompleted {
-            add { this.cj += value; }
-            remove { this.cj -= value; }
+            add { this.getRegisteryKeyCompletedHandlers += value; }
+            remove { this.getRegisteryKeyCompletedHandlers -= value; }
         }
         
         /// <remarks/>
