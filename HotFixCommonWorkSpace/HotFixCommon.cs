@@ -97,8 +97,8 @@ namespace HotFixCommonWorkSpace
             TorveRiaWS.InfrastructureService objService = null;
             XPathNodeIterator itrTenants = null;
             XPathDocument xpDocResult = null;
+            string sTenantListXML = null;
             string sErrorMsg = null;
-            string sReturnXML = null;
             int i = 0;
 
             tenantList = null;
@@ -107,18 +107,18 @@ namespace HotFixCommonWorkSpace
             {
                 objService = new TorveRiaWS.InfrastructureService();                
                 objService.Url = GetWSURL("TorveRiaWS.asmx");                
-                sReturnXML = objService.GetAllTenants(ref sErrorMsg);
-                if (sReturnXML == null)
+                sErrorMsg = objService.GetAllTenants(ref sTenantListXML);
+                if (sErrorMsg == null)
                 {
-                    xpDocResult = new XPathDocument(new StringReader(sErrorMsg));
+                    xpDocResult = new XPathDocument(new StringReader(sTenantListXML));
                     itrTenants = xpDocResult.CreateNavigator().Select("TenantList/Tenant");
                     tenantList = new string[itrTenants.Count];
                     
                     while (itrTenants.MoveNext())
                         tenantList[i++] = itrTenants.Current.GetAttribute("Name", "");
-                    return sReturnXML;
+                    return sErrorMsg;
                 }
-                return sReturnXML;                
+                return sErrorMsg;                
             }
             catch (Exception Exp)
             {
@@ -456,15 +456,15 @@ namespace HotFixCommonWorkSpace
         /// </summary>
         /// <param name="ExcepObj"></param>
         /// <param name="message"></param>
-        /// <param name="StackTrace"></param>
+        /// <param name="FunctionName"></param>
         /// <returns></returns>
-        public static string PrepareErrorXML(Exception ExcepObj, string message, string StackTrace)
+        public static string PrepareErrorXML(Exception ExcepObj, string message, string FunctionName)
         {
             StringBuilder sbErrorContent = null;
             sbErrorContent = new StringBuilder(200);
 
             sbErrorContent.Append("<ERROR>");
-            sbErrorContent.Append("<FUNCTIONNAME>" + StackTrace + "</FUNCTIONNAME>");
+            sbErrorContent.Append("<FUNCTIONNAME>" + FunctionName + "</FUNCTIONNAME>");
             if (ExcepObj == null)
             {
                 sbErrorContent.Append("<MESSAGE>" + message + "</MESSAGE>");
@@ -1222,7 +1222,7 @@ namespace HotFixCommonWorkSpace
         public static bool IsInstalledOSWin2008()
         {
             string OSName = null;
-            OSName = GetOpertatingSystemName();
+            OSName = GetOperatingSystemName();
             if (!String.IsNullOrEmpty(OSName) && OSName == "WINDOWSSERVER2008")
                 return true;
             else
@@ -1375,7 +1375,7 @@ namespace HotFixCommonWorkSpace
         /// To Get the OS details
         /// </summary>
         /// <returns></returns>
-        private static string GetOpertatingSystemName()
+        private static string GetOperatingSystemName()
         {
             OperatingSystem OS = Environment.OSVersion;
             string sOperatingSystemName = null;
