@@ -103,8 +103,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
             string Path = null;
             string MethodName = null;
             string ClassName = null;
-            string LogMessage = null;
-            string TenantLogMessage = null;
+            string TenantSectionXML = null;
             string[] str_Tenants = null;
             // Starts as true and is reset for each step. It only turns false when
             // DatabaseMigration returns false, which then blocks the reflection call for that
@@ -114,7 +113,6 @@ namespace DataMigrationCommonWorkSpaceForHotFix
             // with a lower Order are skipped entirely.
             int order = 0;
             int ExecutedOrder = 0;
-            string str_TenantName = null;
             try
             {
                 HotFixCommon.WriteToGlobalLog("**************************Execute Data Migration Utilities*****************************");
@@ -127,8 +125,6 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                 {
                     foreach (string tmpTentant in str_Tenants)
                     {
-                        str_TenantName = tmpTentant;
-
                         // Create Empty Dictionary
                         RestoredFileList = new Dictionary<string, string>();
 
@@ -146,19 +142,19 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                         if (xpNav.SelectSingleNode("WelbezaHotFixList/" + tmpTentant + "_WelbezaHotFixes") == null)
                         {
                             //There are no migrations defined for the TenantName
-                            LogMessage = "<" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
+                            TenantSectionXML = "<" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
                             // When the tenant has no section of its own yet, a new element is
                             // built by wrapping the template section's inner XML in an element
                             // named with the tenant, an underscore and the template element's
                             // name. For tenant T1 the element name is therefore "T1_" followed by
                             // the template name.
-                            LogMessage = LogMessage + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").InnerXml;
-                            LogMessage = LogMessage + "</" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
+                            TenantSectionXML = TenantSectionXML + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").InnerXml;
+                            TenantSectionXML = TenantSectionXML + "</" + tmpTentant + "_" + xpNav.SelectSingleNode("WelbezaHotFixList/WelbezaHotFixes").Name + ">";
                             // Replacing the root's InnerXml reparses all of its children and
                             // appends the new tenant section. The file is saved at once, so the
                             // section exists on later runs and the navigator, which reads the live
                             // document, finds it on the selects below.
-                            xmldoc.DocumentElement.InnerXml = xmldoc.DocumentElement.InnerXml + LogMessage;
+                            xmldoc.DocumentElement.InnerXml = xmldoc.DocumentElement.InnerXml + TenantSectionXML;
                             xmldoc.Save(Path);
                         }
                         //Initialize navigator for Tenant
@@ -1578,7 +1574,6 @@ namespace DataMigrationCommonWorkSpaceForHotFix
             XPathNavigator NavFeature = null;
             string WebServicesInstalled = null;
             string DBScriptsPath = null;
-            string DBScriptName = null;
             string fileConfigXML = null;
             string fileConfigXMLBackup = null;
             string DatabaseMigrationFolder = null;

@@ -203,7 +203,6 @@ namespace UpdateTenantFoldersForHotFix
             string sInstallLocation = null;
             string strFilexml = null;
             StringBuilder sbrFileList = null;
-            string[] arrTenantFiles = null;
             string copyingFilePath = null;
             string checkTenant = null;
             string temp = null;
