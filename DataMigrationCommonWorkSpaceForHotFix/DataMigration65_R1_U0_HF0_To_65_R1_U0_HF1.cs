@@ -53,7 +53,7 @@ namespace DataMigrationCommonWorkSpaceForHotFix
         {
             XmlDocument xmlUpdatedConfigDoc = null;
             XPathNavigator xnodeUpdatedNavigatorNode = null;
-            XPathNavigator xnodeUpdatedNavigatorNodeCloned = null;
+            XPathNavigator xnodeCurrentFeatureNode = null;
             XPathNodeIterator xnodeUpdatedNoteIterator = null;
             XPathNodeIterator xnodeFeatureUpdatedNoteIterator = null;
             FileInfo fileInfo = null;
@@ -151,18 +151,18 @@ namespace DataMigrationCommonWorkSpaceForHotFix
                         HotFixCommon.WriteLog(TenantLogFileName, "Starting Migration for Feature:  " + strFeatureDisplayText);
 
                         //Update xml file
-                        xnodeUpdatedNavigatorNodeCloned = xnodeFeatureUpdatedNoteIterator.Current;
+                        xnodeCurrentFeatureNode = xnodeFeatureUpdatedNoteIterator.Current;
 
                         // If the attribute already exists (for example "No"), its value is
                         // overwritten. Otherwise a new IsProcessed="Yes" attribute is added to the
                         // Feature element.
-                        if (xnodeUpdatedNavigatorNodeCloned.MoveToAttribute("IsProcessed", ""))
+                        if (xnodeCurrentFeatureNode.MoveToAttribute("IsProcessed", ""))
                         {
-                            xnodeUpdatedNavigatorNodeCloned.SetValue("Yes");
-                            xnodeUpdatedNavigatorNodeCloned.MoveToParent();
+                            xnodeCurrentFeatureNode.SetValue("Yes");
+                            xnodeCurrentFeatureNode.MoveToParent();
                         }
                         else
-                            xnodeUpdatedNavigatorNodeCloned.CreateAttribute(string.Empty, "IsProcessed", string.Empty, "Yes");
+                            xnodeCurrentFeatureNode.CreateAttribute(string.Empty, "IsProcessed", string.Empty, "Yes");
 
                         HotFixCommon.WriteLog(TenantLogFileName, "Migration for Feature: " + strFeatureDisplayText + " completed.");
                     }

@@ -204,8 +204,8 @@ namespace UpdateTenantFoldersForHotFix
             string strFilexml = null;
             StringBuilder sbrFileList = null;
             string copyingFilePath = null;
-            string checkTenant = null;
-            string temp = null;
+            string backupFilePath = null;
+            string templatePath = null;
             string sRoot = null;
             try
             {
@@ -259,7 +259,7 @@ namespace UpdateTenantFoldersForHotFix
                             // C:\Inst\T1\Bin\a.dll.
                             copyingFilePath = copyingFilePath.Replace("ClientTemplate", TenantName);
 
-                            checkTenant = copyingFilePath.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.CreateBackupFolderPath() + "\\");
+                            backupFilePath = copyingFilePath.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.CreateBackupFolderPath() + "\\");
                             // Everything for one file sits in this try, so a failure is logged and
                             // counted and the loop moves on to the next file.
                             try
@@ -281,10 +281,10 @@ namespace UpdateTenantFoldersForHotFix
                                 // The pattern "*" plus the file name finds the file itself and any
                                 // file in the same folder whose name ends with it, for example
                                 // Web.config and Old_Web.config, searching that folder only.
-                                string[] tmpArray = System.IO.Directory.GetFiles(TenantFileInfo.DirectoryName, "*" + TenantFileInfo.Name, System.IO.SearchOption.TopDirectoryOnly);
+                                string[] matchingFiles = System.IO.Directory.GetFiles(TenantFileInfo.DirectoryName, "*" + TenantFileInfo.Name, System.IO.SearchOption.TopDirectoryOnly);
                                 // With no match, the template is copied straight in and the loop
                                 // below does nothing because the array is empty.
-                                if (tmpArray == null || tmpArray.Length == 0)
+                                if (matchingFiles == null || matchingFiles.Length == 0)
                                 {
 
                                     File.Copy(sInstallLocation, copyingFilePath, true);
@@ -295,9 +295,9 @@ namespace UpdateTenantFoldersForHotFix
                                 // Each matched file is backed up once and made writable, and then
                                 // it is overwritten from the template only when its own path maps
                                 // back to the source path.
-                                foreach (string tmpVar in tmpArray)
+                                foreach (string matchingFile in matchingFiles)
                                 {
-                                    copyingFilePath = tmpVar;
+                                    copyingFilePath = matchingFile;
                                     if (File.Exists(copyingFilePath))
                                     {
                                         // The backup path mirrors the file's location under
@@ -305,23 +305,23 @@ namespace UpdateTenantFoldersForHotFix
                                         // the backup folder plus T1\login.xml.
                                         if (copyingFilePath.Contains(HotFixCommon.GetBasePath()))
                                         {
-                                            checkTenant = copyingFilePath.Replace(HotFixCommon.GetBasePath(), HotFixCommon.CreateBackupFolderPath() + "\\");
+                                            backupFilePath = copyingFilePath.Replace(HotFixCommon.GetBasePath(), HotFixCommon.CreateBackupFolderPath() + "\\");
                                         }
                                         else
                                         {
-                                            checkTenant = copyingFilePath.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.CreateBackupFolderPath() + "\\");
+                                            backupFilePath = copyingFilePath.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.CreateBackupFolderPath() + "\\");
                                         }
 
-                                        TenantFileInfo = new System.IO.FileInfo(checkTenant);
+                                        TenantFileInfo = new System.IO.FileInfo(backupFilePath);
                                         if (!Directory.Exists(TenantFileInfo.DirectoryName)) Directory.CreateDirectory(TenantFileInfo.DirectoryName);
                                         // A backup is taken only when none exists, so a re-run
                                         // keeps the first backed-up copy and File.Copy without
                                         // overwrite does not throw on an existing target.
-                                        if (!File.Exists(checkTenant))
+                                        if (!File.Exists(backupFilePath))
                                         {
-                                            File.Copy(copyingFilePath, checkTenant);
-                                            HotFixCommon.WriteLog("2_TenantFolderUpdationLog", "Backup of File is taken at " + checkTenant); //log
-                                            HotFixCommon.WriteLog(sLogFileName, "Backup of File is taken at " + checkTenant);
+                                            File.Copy(copyingFilePath, backupFilePath);
+                                            HotFixCommon.WriteLog("2_TenantFolderUpdationLog", "Backup of File is taken at " + backupFilePath); //log
+                                            HotFixCommon.WriteLog(sLogFileName, "Backup of File is taken at " + backupFilePath);
                                         }
 
                                         TenantFileInfo = new System.IO.FileInfo(copyingFilePath);
@@ -337,7 +337,7 @@ namespace UpdateTenantFoldersForHotFix
                                         TenantFileInfo = new System.IO.FileInfo(copyingFilePath);
                                         if (!(TenantFileInfo.Extension.Equals(".xml", StringComparison.CurrentCultureIgnoreCase)))
                                         {
-                                            temp = "";
+                                            templatePath = "";
                                             // The template path is rebuilt from the part after the
                                             // installation directory, with the tenant name swapped
                                             // back to ClientTemplate. For example
@@ -346,11 +346,11 @@ namespace UpdateTenantFoldersForHotFix
                                             // Old_a.dll does not match and is left alone. A path
                                             // shorter than the directory makes Substring throw,
                                             // which the per-file catch counts.
-                                            temp = copyingFilePath.Substring(HotFixCommon.GetInstallationDir().Length);
-                                            temp = HotFixCommon.GetInstallationDir() + temp.Replace(TenantName, "ClientTemplate");
+                                            templatePath = copyingFilePath.Substring(HotFixCommon.GetInstallationDir().Length);
+                                            templatePath = HotFixCommon.GetInstallationDir() + templatePath.Replace(TenantName, "ClientTemplate");
                                             // The comparison is an exact, case-sensitive string
                                             // match against the source path.
-                                            if (sInstallLocation == temp)
+                                            if (sInstallLocation == templatePath)
                                             {
                                                 TenantFileInfo = new System.IO.FileInfo(copyingFilePath);
                                                 if (!Directory.Exists(TenantFileInfo.DirectoryName)) Directory.CreateDirectory(TenantFileInfo.DirectoryName);
@@ -361,18 +361,18 @@ namespace UpdateTenantFoldersForHotFix
                                             }
                                         }
                                     }
-                                    temp = "";
+                                    templatePath = "";
                                     // This check runs for every matched file whatever the base
                                     // path is; the template path is rebuilt under the root the
                                     // file lives in, as for its backup above.
                                     sRoot = copyingFilePath.Contains(HotFixCommon.GetBasePath()) ? HotFixCommon.GetBasePath() : HotFixCommon.GetInstallationDir();
-                                    temp = copyingFilePath.Substring(sRoot.Length);
-                                    temp = sRoot + temp.Replace(TenantName, "ClientTemplate");
+                                    templatePath = copyingFilePath.Substring(sRoot.Length);
+                                    templatePath = sRoot + templatePath.Replace(TenantName, "ClientTemplate");
                                     // The source, re-rooted at the base path, is compared ignoring
                                     // case and separator style. When the base path equals the installation directory,
                                     // this reduces to a case-insensitive form of the match above
                                     // and also covers .xml files.
-                                    if ((string.Compare(sInstallLocation.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.GetBasePath()).Replace('/', '\\'), temp.Replace('/', '\\'), true) == 0))
+                                    if ((string.Compare(sInstallLocation.Replace(HotFixCommon.GetInstallationDir(), HotFixCommon.GetBasePath()).Replace('/', '\\'), templatePath.Replace('/', '\\'), true) == 0))
                                     {
                                         TenantFileInfo = new System.IO.FileInfo(copyingFilePath);
                                         if (!Directory.Exists(TenantFileInfo.DirectoryName)) Directory.CreateDirectory(TenantFileInfo.DirectoryName);
