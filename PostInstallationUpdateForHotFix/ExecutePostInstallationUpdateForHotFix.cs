@@ -131,10 +131,10 @@ namespace PostInstallationUpdateForHotFix
             string sFileData = null;
             string sConfigFilePath = null;
             string sInstallationDir = null;
-            // sPostInstallationUpdate later receives the IsPrimaryCataloger registry value and
+            // sIsPrimaryCataloger later receives the IsPrimaryCataloger registry value and
             // chooses between the primary and secondary cataloger addresses. sHostIP is this
             // machine's address and serves as the default for services and queues hosted here.
-            string sHostIP = null, sPostInstallationUpdate = null;
+            string sHostIP = null, sIsPrimaryCataloger = null;
             string sHostName = null;
             // The two shared drive roots are normalised to "" when the migration configuration has
             // no value. This lets the IsNullOrEmpty tests and folder concatenations below use them
@@ -1539,7 +1539,7 @@ namespace PostInstallationUpdateForHotFix
                     // The IsPrimaryCataloger registry value picks the cataloger address for both
                     // files below. "1" uses the Cataloger entry; any other value, including a
                     // missing one, uses SecondaryCataloger.
-                    HotFixCommon.ReadWelbezaRegistry("IsPrimaryCataloger", out sPostInstallationUpdate);
+                    HotFixCommon.ReadWelbezaRegistry("IsPrimaryCataloger", out sIsPrimaryCataloger);
 
                     #region 2.6.10 <<ADCataloger MachineIP>> tag
 
@@ -1556,7 +1556,7 @@ namespace PostInstallationUpdateForHotFix
                             streamReaderObj.Close();
 
                             sFileData = sFileData.Replace("localhost", sWebServiceIP);
-                            if (sPostInstallationUpdate == "1")
+                            if (sIsPrimaryCataloger == "1")
                                 sFileData = sFileData.Replace("$AL$CatalogerMachineIP$AL$", sCatalogerIP);
                             else
                                 sFileData = sFileData.Replace("$AL$CatalogerMachineIP$AL$", sSecondaryCatalogerIP);
@@ -1611,7 +1611,7 @@ namespace PostInstallationUpdateForHotFix
                             else
                                 sFileData = sFileData.Replace("$AL$MSOFFICEPROCESSORONSAMENETWORK$AL$", HotFixCommon.getValueFromBackupFile(sConfigFilePath, "configuration/appSettings/add [@key='MSOFFICEPROCESSOR_ISONSAMENETWORK']", "value"));
 
-                            if (sPostInstallationUpdate == "1")
+                            if (sIsPrimaryCataloger == "1")
                                 sFileData = sFileData.Replace("$AL$CatalogerMachineIP$AL$", sCatalogerIP);
                             else
                                 sFileData = sFileData.Replace("$AL$CatalogerMachineIP$AL$", sSecondaryCatalogerIP);
@@ -2322,26 +2322,26 @@ namespace PostInstallationUpdateForHotFix
                         // aborts the installer.
                         XmlDocument docAssetlinkUpgrade = null;
                         XmlDocument docAssetlinkHotFix = null;
-                        XPathNodeIterator xmlAttributeCachedNavigator = null;
-                        string TanentData = null;
+                        XPathNodeIterator tenantIterator = null;
+                        string TenantListXML = null;
                         sConfigFilePath = HotFixCommon.CreateBackupFolderPath() + @"\Configuration\XML\Assetlink.xml";
                         docAssetlinkUpgrade = new XmlDocument();
                         docAssetlinkUpgrade.Load(@sConfigFilePath);
                         // Selects every Tenant element under TenantList in the backup copy. Only
                         // each tenant's Name attribute is read, so any other attribute or child of
                         // a backed-up tenant is not carried over.
-                        xmlAttributeCachedNavigator = docAssetlinkUpgrade.CreateNavigator().Select("Assetlink/TenantList/Tenant");
-                        TanentData = null;
-                        while (xmlAttributeCachedNavigator.MoveNext())
+                        tenantIterator = docAssetlinkUpgrade.CreateNavigator().Select("Assetlink/TenantList/Tenant");
+                        TenantListXML = null;
+                        while (tenantIterator.MoveNext())
                         {
-                            // TanentData starts null, and concatenating onto null yields just the
+                            // TenantListXML starts null, and concatenating onto null yields just the
                             // right-hand text. Two tenants named A and B give <Tenant Name="A"
                             // /><Tenant Name="B" />.
-                            TanentData = TanentData + "<Tenant Name=\"" + System.Security.SecurityElement.Escape(xmlAttributeCachedNavigator.Current.GetAttribute("Name", "")) + "\" />";
+                            TenantListXML = TenantListXML + "<Tenant Name=\"" + System.Security.SecurityElement.Escape(tenantIterator.Current.GetAttribute("Name", "")) + "\" />";
                         }
-                        // No tenants in the backup leaves TanentData null, so the hot-fixed file
+                        // No tenants in the backup leaves TenantListXML null, so the hot-fixed file
                         // keeps its own TenantList untouched.
-                        if (!string.IsNullOrEmpty(TanentData))
+                        if (!string.IsNullOrEmpty(TenantListXML))
                         {
                             docAssetlinkHotFix = new XmlDocument();
                             docAssetlinkHotFix.Load(sInstallationDir + @"\Configuration\XML\Assetlink.xml");
@@ -2349,10 +2349,10 @@ namespace PostInstallationUpdateForHotFix
                             // the restored list, so tenants present only in the newly dropped file
                             // are removed. A missing TenantList node makes SelectSingleNode return
                             // null and the assignment throws, which aborts the installer.
-                            docAssetlinkHotFix.SelectSingleNode("Assetlink/TenantList").InnerXml = TanentData;
+                            docAssetlinkHotFix.SelectSingleNode("Assetlink/TenantList").InnerXml = TenantListXML;
                             docAssetlinkHotFix.Save(sInstallationDir + @"\Configuration\XML\Assetlink.xml");
-                            HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Following Tenants are added in Assetlink.xml \n" + TanentData);
-                            Console.WriteLine("Following Tenants are added in Assetlink.xml \n" + TanentData);
+                            HotFixCommon.WriteLog("1_PostInstallationUpdateLog", "Following Tenants are added in Assetlink.xml \n" + TenantListXML);
+                            Console.WriteLine("Following Tenants are added in Assetlink.xml \n" + TenantListXML);
                         }
                         else
                         {
@@ -2675,8 +2675,8 @@ namespace PostInstallationUpdateForHotFix
             string sConfigFilePath = null;
             XPathDocument xPathDocument = null;
             XPathNavigator xPathNavigator = null;
-            XPathNavigator tmpXPathNavigator = null;
-            string tmpMediaProcessor = null;
+            XPathNavigator applicationNavigator = null;
+            string mediaProcessorQPath = null;
             try
             {
                 // The ref parameter is replaced with a new table, so the caller receives this
@@ -2696,20 +2696,20 @@ namespace PostInstallationUpdateForHotFix
                         // For IMAGEPROCESSOR the query is
                         // MEDIAPROCESSORS/MEDIAPROCESSOR[@SOLUTIONNAME='DAM']/APPLICATION[@TYPE='IMAGEPROCESSOR'].
                         // A processor with no such element gets no entry.
-                        tmpXPathNavigator = xPathNavigator.SelectSingleNode(string.Format("MEDIAPROCESSORS/MEDIAPROCESSOR[@SOLUTIONNAME='DAM']/APPLICATION[@TYPE='{0}']", MediaProcessor));
-                        if (tmpXPathNavigator != null)
+                        applicationNavigator = xPathNavigator.SelectSingleNode(string.Format("MEDIAPROCESSORS/MEDIAPROCESSOR[@SOLUTIONNAME='DAM']/APPLICATION[@TYPE='{0}']", MediaProcessor));
+                        if (applicationNavigator != null)
                         {
                             // Classification by queue format. A path containing
                             // FormatName:DIRECT=TCP: or FormatName:DIRECT=OS: counts as same
                             // network (TRUE), and FormatName:DIRECT=HTTP: as not (FALSE). A path
                             // with none of these adds no entry. A missing MEDIAPROCESSORQPATH
                             // child throws and falls to the catch.
-                            tmpMediaProcessor = tmpXPathNavigator.SelectSingleNode("MEDIAPROCESSORQPATH").Value;
-                            if (tmpMediaProcessor.Contains("FormatName:DIRECT=TCP:"))
+                            mediaProcessorQPath = applicationNavigator.SelectSingleNode("MEDIAPROCESSORQPATH").Value;
+                            if (mediaProcessorQPath.Contains("FormatName:DIRECT=TCP:"))
                                 MediaProcessorOnSameNetwork.Add(MediaProcessor, "TRUE");
-                            else if (tmpMediaProcessor.Contains("FormatName:DIRECT=OS:"))
+                            else if (mediaProcessorQPath.Contains("FormatName:DIRECT=OS:"))
                                 MediaProcessorOnSameNetwork.Add(MediaProcessor, "TRUE");
-                            else if (tmpMediaProcessor.Contains("FormatName:DIRECT=HTTP:"))
+                            else if (mediaProcessorQPath.Contains("FormatName:DIRECT=HTTP:"))
                                 MediaProcessorOnSameNetwork.Add(MediaProcessor, "FALSE");
                         }
                     }
@@ -2910,7 +2910,7 @@ namespace PostInstallationUpdateForHotFix
             bool bWinOsFlag = false;
             try
             {
-                XmlNode wsDNode = null;
+                XmlNode systemWebNode = null;
 
                 // Flags are read from the registry here rather than taken from the instance
                 // fields, so this method does not depend on CheckForInstalledComponents having
@@ -2960,8 +2960,8 @@ namespace PostInstallationUpdateForHotFix
                                 // configuration. If configuration itself is missing,
                                 // SelectSingleNode returns null and the append throws into this
                                 // file's catch.
-                                wsDNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
-                                docWebConfig.SelectSingleNode("configuration").AppendChild(wsDNode);
+                                systemWebNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
+                                docWebConfig.SelectSingleNode("configuration").AppendChild(systemWebNode);
                                 docNavigator = docWebConfig.CreateNavigator().SelectSingleNode("configuration/system.web");
                             }
 
@@ -3022,8 +3022,8 @@ namespace PostInstallationUpdateForHotFix
 
                             if (docNavigator == null)
                             {
-                                wsDNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
-                                docWebConfig.SelectSingleNode("configuration").AppendChild(wsDNode);
+                                systemWebNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
+                                docWebConfig.SelectSingleNode("configuration").AppendChild(systemWebNode);
                                 docNavigator = docWebConfig.CreateNavigator().SelectSingleNode("configuration/system.web");
                             }
 
@@ -3077,8 +3077,8 @@ namespace PostInstallationUpdateForHotFix
 
                             if (docNavigator == null)
                             {
-                                wsDNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
-                                docWebConfig.SelectSingleNode("configuration").AppendChild(wsDNode);
+                                systemWebNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
+                                docWebConfig.SelectSingleNode("configuration").AppendChild(systemWebNode);
                                 docNavigator = docWebConfig.CreateNavigator().SelectSingleNode("configuration/system.web");
                             }
 
@@ -3134,8 +3134,8 @@ namespace PostInstallationUpdateForHotFix
 
                             if (docNavigator == null)
                             {
-                                wsDNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
-                                docWebConfig.SelectSingleNode("configuration").AppendChild(wsDNode);
+                                systemWebNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
+                                docWebConfig.SelectSingleNode("configuration").AppendChild(systemWebNode);
                                 docNavigator = docWebConfig.CreateNavigator().SelectSingleNode("configuration/system.web");
                             }
 
@@ -3188,8 +3188,8 @@ namespace PostInstallationUpdateForHotFix
 
                             if (docNavigator == null)
                             {
-                                wsDNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
-                                docWebConfig.SelectSingleNode("configuration").AppendChild(wsDNode);
+                                systemWebNode = docWebConfig.CreateNode(XmlNodeType.Element, "system.web", "");
+                                docWebConfig.SelectSingleNode("configuration").AppendChild(systemWebNode);
                                 docNavigator = docWebConfig.CreateNavigator().SelectSingleNode("configuration/system.web");
                             }
 
